@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads scene index 1 on click.
+/// </summary>
+public class ButtonStart : MonoBehaviour
+{
+	void OnMouseDown() {
+		Application.LoadLevel(1);
+	}
+}
