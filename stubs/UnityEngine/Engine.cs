@@ -26,8 +26,9 @@ public static class Host {
 	
 	internal static readonly List<GameObject> scene = new List<GameObject>();
 	internal static readonly List<Invoke> invokes = new List<Invoke>();
-	internal static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-	internal static int frames, pendingLevel = -1;
+	static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+	internal static int pendingLevel = -1;
+	static int frames;
 	internal static double now;
 	internal static bool building;
 	internal static string typed;
