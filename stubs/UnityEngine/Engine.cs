@@ -49,7 +49,6 @@ public static class Host {
 		invokes.Clear();
 		frames = 0;
 		now = 0.0;
-		Time.time = 0.0f;
 		hovered = pressed = null;
 		Input.down = Input.wasDown = false;
 		Load(level);
@@ -78,7 +77,6 @@ public static class Host {
 	public static void Frame () {
 		frames++;
 		now = frames * (double) frameTime;
-		Time.time = (float) now;
 		startPending();
 		sendAll("FixedUpdate");
 		mouse();
@@ -228,7 +226,7 @@ public static class Application {
 }
 
 public static class Time {
-	public static float time { get; internal set; }
+	public static float time { get { return (float) Host.now; } }
 	public static float deltaTime { get { return Host.frameTime; } }
 	public static float fixedDeltaTime { get { return Host.frameTime; } }
 }
