@@ -14,7 +14,7 @@ public static class Levels {
 	
 	// The camera shows 16 x 10 world units; the pond fills them, 0.08 units to a texel.
 	static void menu () {
-		make("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
+		camera();
 		GameObject music = make("Music", null, 0, 0, 0);
 		music.AddComponent<AudioSource>();
 		music.AddComponent<AudioSource>();
@@ -24,7 +24,7 @@ public static class Levels {
 	}
 	
 	static void pond () {
-		make("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
+		camera();
 		GameObject pond = make("Pond", null, 0, 0, 0, 16, 16);
 		sprite(pond, 200, 125);
 		pond.AddComponent<Collider2D>().size = new Vector2(1, 0.625f);
@@ -45,8 +45,9 @@ public static class Levels {
 		
 		GameObject winScreen = make("WinScreen", null, 0, 0, -5);
 		sprite(winScreen);
-		make("WinScore", winScreen.transform, 0.5f, 0.55f, 0).AddComponent<GUIText>().fontSize = 40;
-		winScreen.transform.FindChild("WinScore").gameObject.AddComponent<WinScoreText>();
+		GameObject winScore = make("WinScore", winScreen.transform, 0.5f, 0.55f, 0);
+		winScore.AddComponent<GUIText>().fontSize = 40;
+		winScore.AddComponent<WinScoreText>();
 		button("Post", winScreen.transform, 0, -1.5f, -1, 3, 1).AddComponent<HighscoreButton>().showPostForm = true;
 		winScreen.SetActive(false);
 		
@@ -81,13 +82,17 @@ public static class Levels {
 	}
 	
 	static void highscores () {
-		make("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
+		camera();
 		// A GUITexture's position and scale are in viewport units: this one fills the screen.
 		GameObject form = make("PostForm", null, 0.5f, 0.5f, 0);
 		form.AddComponent<GUITexture>().color = new Color(1, 1, 1, 1);
 		form.AddComponent<Scale1610>();
 		make("Highscore", null, 0, 0, 0).AddComponent<Highscore>();
 		button("Back", null, -6.8f, -4.3f, -1, 2, 1).AddComponent<ButtonQuit>();
+	}
+	
+	static void camera () {
+		make("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
 	}
 	
 	static GameObject make (string name, Transform parent, float x, float y, float z, float scaleX = 1, float scaleY = 1) {
