@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security.Cryptography;
 
 
@@ -55,7 +56,7 @@ public class Highscore : MonoBehaviour {
 			ScoreNames = "";
 			ScoreTimes = "";
 			// An empty list leaves both columns blank.
-			if(PlayerPrefs.GetString("highscore_names") == string.Empty)
+			if(PlayerPrefs.GetString("highscore_scores") == string.Empty)
 				return;
 			
 			// Split our names / scores
@@ -68,7 +69,7 @@ public class Highscore : MonoBehaviour {
 			{
 				ScoreNames 	+= names[i] 	+ "\n";
 				// Times are stored as raw seconds and formatted here, e.g. 75.3 shows as 1:15.3.
-				string timeText = Timer.GetTimeAsText(float.Parse(scores[i]));
+				string timeText = Timer.GetTimeAsText(float.Parse(scores[i], CultureInfo.InvariantCulture));
 				ScoreTimes 	+= timeText	+ "\n";
 			}
 		}
@@ -80,13 +81,15 @@ public class Highscore : MonoBehaviour {
 	/// </summary>
 	void PostScore(string name, float score)
 	{
-		if(PlayerPrefs.GetString("highscore_names").Length == 0)
+		// A comma would split the stored list, so it is dropped from the name.
+		name = name.Replace(",", "");
+		if(PlayerPrefs.GetString("highscore_scores").Length == 0)
 		{
 			// First Entry on the Highscore list
 			PlayerPrefs.SetString("highscore_names",name);
-			// Score text is written with the current culture and read back with float.Parse the
-			// same way.
-			PlayerPrefs.SetString("highscore_scores","" + score);
+			// Score text is written and read back in the invariant culture, so a comma never ends up
+			// inside a time.
+			PlayerPrefs.SetString("highscore_scores",score.ToString(CultureInfo.InvariantCulture));
 		}
 		else
 		{
@@ -94,7 +97,7 @@ public class Highscore : MonoBehaviour {
 			List<string> names		= new List<string>(PlayerPrefs.GetString("highscore_names").Split(','));
 			List<string> scores		= new List<string>(PlayerPrefs.GetString("highscore_scores").Split(','));
 			// Parsed copy is only for the search; the string lists are what get stored.
-			List<float> floatScores	= scores.ConvertAll(p => float.Parse(p));
+			List<float> floatScores	= scores.ConvertAll(p => float.Parse(p, CultureInfo.InvariantCulture));
 			
 			// BinarySearch returns a negative value for a missing entry,
 			// which encodes the position where it has to be inserted.
@@ -105,7 +108,7 @@ public class Highscore : MonoBehaviour {
 				pos = (pos + 1) * -1;
 			
 			// Insert Score and Name at the correct place in our Scores list
-			scores.Insert(pos,"" + score);
+			scores.Insert(pos,score.ToString(CultureInfo.InvariantCulture));
 			// Names and scores get the same index so the two lists stay paired.
 			names.Insert(pos,name);
 			
@@ -182,7 +185,7 @@ public class Highscore : MonoBehaviour {
 		GUILayout.Label(ScoreNames,GUILayout.Width (320.0f));
 		GUILayout.Label(ScoreTimes);
 		GUILayout.EndHorizontal();
-		GUI.EndScrollView ();
+		GUILayout.EndScrollView ();
 		
 		GUI.matrix = svMat; // restore matrix before returning
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -181,22 +182,43 @@ public class GameTests {
 		Assert.Equal(text("Timer"), text("WinScore"));
 	}
 	
+	// Wins the pond and posts the time under the name.
+	static void post (string name) {
+		Game.Start();
+		win();
+		run("click 480 210");
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(new[] { "Name" }, drawn("field"));
+		run("click 500 355", "type " + name, "click 620 220", "wait 0.02");
+	}
+	
 	[Fact]
 	public void PostingInsertsTheTimeInOrder () {
-		PlayerPrefs.SetString("highscore_names", "Ann,Dee");
-		PlayerPrefs.SetString("highscore_scores", "0,99");
-		// Both runs win in the same time, so the second is an equal time.
-		foreach (string name in new[] { "Cy", "Eve" }) {
-			Game.Start();
-			win();
-			run("click 480 210");
-			Assert.Equal(2, Application.loadedLevel);
-			Assert.Equal(new[] { "Name" }, drawn("field"));
-			run("click 500 355", "type " + name, "click 620 220", "wait 0.02");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		// A device that writes a comma for the decimal point.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			PlayerPrefs.SetString("highscore_names", "Ann,Dee");
+			PlayerPrefs.SetString("highscore_scores", "0.1,99");
+			// All runs win in the same time, so each later one is an equal time; a comma in a name is dropped.
+			foreach (string name in new[] { "Cy", "Eve", "Jo,Al" })
+				post(name);
+			string time = Timer.GetTimeAsText();
+			Assert.Equal("Ann,JoAl,Eve,Cy,Dee", PlayerPrefs.GetString("highscore_names"));
+			Assert.Empty(drawn("field"));
+			Assert.Contains("Ann\nJoAl\nEve\nCy\nDee\n", drawn("label"));
+			Assert.Contains("0:00.1\n" + time + "\n" + time + "\n" + time + "\n1:39.0\n", drawn("label"));
+			// An empty name as the first entry is kept by the next post.
+			PlayerPrefs.SetString("highscore_names", "");
+			PlayerPrefs.SetString("highscore_scores", "");
+			post("");
+			Assert.Contains(time + "\n", drawn("label"));
+			post("Cy");
+			Assert.Equal("Cy,", PlayerPrefs.GetString("highscore_names"));
+			Assert.Contains(time + "\n" + time + "\n", drawn("label"));
+		} finally {
+			CultureInfo.CurrentCulture = culture;
 		}
-		Assert.Equal("Ann,Eve,Cy,Dee", PlayerPrefs.GetString("highscore_names"));
-		Assert.Empty(drawn("field"));
-		Assert.Contains("Ann\nEve\nCy\nDee\n", drawn("label"));
 	}
 	
 	[Fact]

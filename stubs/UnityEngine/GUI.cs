@@ -61,9 +61,6 @@ public static class GUI {
 	public static bool Button (Rect position, string text) {
 		return draw("button", toScreen(position), text).Contains(Input.mousePosition) && Input.releasedNow;
 	}
-	
-	public static void EndScrollView () {
-	}
 }
 
 public class GUILayoutOption {
@@ -83,6 +80,9 @@ public static class GUILayout {
 	
 	public static Vector2 BeginScrollView (Vector2 scrollPosition, params GUILayoutOption[] options) {
 		return scrollPosition;
+	}
+	
+	public static void EndScrollView () {
 	}
 	
 	public static void BeginHorizontal () {
